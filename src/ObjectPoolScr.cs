@@ -1,0 +1,81 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class ObjectPoolScr
+{
+	private static ObjectPoolScr instance;
+	public static ObjectPoolScr Instance {
+		get {
+			if (instance == null)
+				instance = new ObjectPoolScr ();
+			return instance;
+		}
+	}
+
+	Dictionary<string,ArrayList> poolList = new Dictionary<string, ArrayList> ();
+
+	public GameObject Get(Object prefabs,Vector3 position,Quaternion rotation){
+		GameObject obj;
+		// Instantiate names clones "<prefab>(Clone)" and Save keys by obj.name, so a renamed
+		// instance never matches its prefab's list.
+		string key2 = prefabs.name + "(Clone)";
+ 
+		if (poolList.Count > 0 && poolList.ContainsKey (key2) && poolList [key2].Count > 0) {
+			obj = poolList [key2] [0] as GameObject;
+			// A destroyed pooled object compares equal to null in Unity, so a new instance is
+			// created instead.
+			if (obj == null)
+				obj = Object.Instantiate (prefabs, position, rotation) as GameObject;
+			else
+				//使用刪除機制
+				poolList [key2].RemoveAt (0);
+
+		} else
+			obj = Object.Instantiate (prefabs, position, rotation) as GameObject;
+
+		// A reused object keeps its old transform, so it is reset here.
+		obj.transform.rotation = rotation;
+		obj.transform.position = position;
+		obj.SetActive (true);
+
+		return obj;
+	}
+
+	public void Save(GameObject obj){
+		//取得物件名稱
+		string key2 = obj.name;
+ 
+		if (poolList.ContainsKey (key2))
+			//加入清單
+			poolList [key2].Add (obj);
+		else {
+			poolList [key2] = new ArrayList ();
+			poolList [key2].Add (obj);    
+		}
+
+		obj.SetActive (false);
+	}
+
+	private float delay;
+	public void Save(GameObject obj ,float delayTime){
+	
+		for (int i = 0; i <= delayTime * 60; i++)
+			delay += Time.deltaTime;
+		
+		if (delay >= delayTime) {
+			//取得物件名稱
+			string key = obj.name;
+			if (poolList.ContainsKey (key))
+				//加入清單
+				poolList [key].Add (obj);
+			else {
+				poolList [key] = new ArrayList ();
+				poolList [key].Add (obj);    
+			}
+
+			obj.SetActive (false);
+			delay = 0;
+		}
+	}
+}
