@@ -88,8 +88,8 @@ public class PlayerMessageScr
             + "\n" + "属性： " + mSize
             + "\n" + "主炮： " + mArmament
             + "\n" + "主炮攻击力： " + mAttackValue+"<color=#008080ff>(+"+ mAttackValue * StaticDefine.attackAdd+")</color>"
-            + "\n" + "主炮攻击范围： " + mAttackRange+"<color=#008080ff>(+" + mAttackValue * StaticDefine.speedAdd + ")</color>"
-            + "\n" + "主炮速度： " + mAttackSpeed+"<color=#008080ff>(+" + mAttackValue * StaticDefine.rangeAdd + ")</color>"
+            + "\n" + "主炮攻击范围： " + mAttackRange+"<color=#008080ff>(+" + mAttackRange * StaticDefine.rangeAdd + ")</color>"
+            + "\n" + "主炮速度： " + mAttackSpeed+"<color=#008080ff>(+" + mAttackSpeed * StaticDefine.speedAdd + ")</color>"
             + "\n" + "主炮冷却： " + mAttackCD
             + "\n" + "导弹攻击力： " + mMissleValue
             + "\n" + "导弹冷却： " + mMissileCD

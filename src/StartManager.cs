@@ -63,9 +63,8 @@ public class StartManager : MonoBehaviour {
 
     public void LoadMain()
     {
-        // GetString never returns null, so this check always passes and the scene loads even with
-        // no name.
-        if (PlayerPrefs.GetString("PlayerName") != null)
+        // Opens Main only once a name has been saved.
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString("PlayerName")))
         {
             SceneManager.LoadScene("Main");
             AudioManager.Instance.PlayEffectAudio("mcx20070509");
