@@ -1,6 +1,7 @@
 // The start: plays Unity's player for the scripts. Loads "Logo", runs the frame loop, reads one
 // command a line from standard input and prints the screen as text after each.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -34,47 +35,61 @@ public static class Host
     public static string Do(string command)
     {
         string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-        string verb = words[0], name = words.Length > 1 ? words[1] : "";
-        GameObject target = GameObject.Find(name);
-        string note = null;
-        if (verb == "wait" && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Engine.Run(seconds);
-        else if (!new[] { "click", "type", "hover", "drag", "release" }.Contains(verb) || words.Length < 2) return help;
-        else if (target == null) note = $"nothing called {name} on the screen";
-        else
+        if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
-            if (verb == "click" && target.GetComponent<Button>() is Button button)
-            {
-                if (button.isActiveAndEnabled) button.onClick.Invoke();
-                else note = $"{name} does not respond";
-            }
-            else if (verb == "click" && target.GetComponent<Toggle>() is Toggle toggle)
-            {
-                toggle.isOn = !toggle.isOn;
-                Call(Scenes.toggled, target);
-            }
-            else if (verb == "type" && target.GetComponent<InputField>() is InputField field)
-            {
-                field.text = words.Length > 2 ? words[2] : "";
-                Call(Scenes.edited, target);
-            }
-            else if (verb == "drag" && words.Length > 2 && words[2].Split(' ') is string[] xy && xy.Length == 2
-                && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
-            {
-                Input.mousePosition = new Vector3(x, y, 0);
-                Call(Scenes.drag, target);
-            }
-            else if (!(verb == "hover" && Call(Scenes.hover, target)) && !(verb == "release" && Call(Scenes.release, target)))
-                note = $"{name} does not take {verb}" + (verb == "drag" ? " X Y" : "");
-            Engine.Run(0.1f);
+            Engine.Run(seconds);
+            return Screen();
         }
+        if (words.Length < 2 || !new[] { "click", "type", "hover", "drag", "release" }.Contains(words[0])) return help;
+        GameObject target = GameObject.Find(words[1]);
+        string note = target == null ? $"nothing called {words[1]} on the screen" : Act(words[0], target, words.Length > 2 ? words[2] : "");
+        if (target != null) Engine.Run(0.1f);
         return (note != null ? note + "\n" : "") + Screen();
     }
 
-    static bool Call(System.Collections.Generic.Dictionary<GameObject, Action> handlers, GameObject target)
+    /// <summary>What the pointer or the keyboard does to a control; a note when the control does not take it.</summary>
+    static string Act(string verb, GameObject target, string rest)
     {
-        if (!handlers.TryGetValue(target, out Action handler)) return false;
+        switch (verb)
+        {
+            case "click" when target.GetComponent<Button>() is Button button:
+                if (!button.isActiveAndEnabled) return $"{target.name} does not respond";
+                button.onClick.Invoke();
+                return null;
+            case "click" when target.GetComponent<Toggle>() is Toggle toggle:
+                toggle.isOn = !toggle.isOn;
+                return Call(Scenes.toggled, target, verb);
+            case "type" when target.GetComponent<InputField>() is InputField field:
+                field.text = rest;
+                return Call(Scenes.edited, target, verb);
+            case "drag":
+                string[] xy = rest.Split(' ');
+                if (xy.Length != 2 || !float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                    || !float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y)) return "drag takes NAME X Y";
+                Input.mousePosition = new Vector3(x, y, 0);
+                return Call(Scenes.drag, target, verb);
+            case "hover": return Call(Scenes.hover, target, verb);
+            case "release": return Call(Scenes.release, target, verb);
+            default: return $"{target.name} does not take {verb}";
+        }
+    }
+
+    static string Call(Dictionary<GameObject, Action> handlers, GameObject target, string verb)
+    {
+        if (!handlers.TryGetValue(target, out Action handler)) return $"{target.name} does not take {verb}";
         handler();
-        return true;
+        return null;
+    }
+
+    /// <summary>Each line once, with how many times it came in a row.</summary>
+    static void Lines(StringBuilder s, string kind, List<string> lines)
+    {
+        for (int i = 0, n; i < lines.Count; i += n)
+        {
+            for (n = 1; i + n < lines.Count && lines[i + n] == lines[i]; n++) { }
+            s.Append($"{kind}: {lines[i]}{(n > 1 ? $" ({n} times)" : "")}\n");
+        }
+        lines.Clear();
     }
 
     /// <summary>The scene's name, its texts, fields, sliders, labels and sounds, and in a fight the towers and the ship.</summary>
@@ -92,10 +107,8 @@ public static class Host
             if (g.GetComponent<ShipRoate>() != null) s.Append($"model: {g.name}\n");
         }
         foreach (string label in GUILayout.labels) s.Append($"label: {label}\n");
-        foreach (string sound in AudioSource.played) s.Append($"sound: {sound}\n");
-        foreach (string log in Debug.logs) s.Append($"log: {log}\n");
-        AudioSource.played.Clear();
-        Debug.logs.Clear();
+        Lines(s, "sound", AudioSource.played);
+        Lines(s, "log", Debug.logs);
         Camera camera = Camera.main;
         foreach (GameObject g in live.Where(g => g.tag == "Tower" || g.tag == "Ship"))
         {

@@ -173,22 +173,16 @@ namespace UnityEngine
         }
     }
 
-    public enum TextureFormat { ARGB32, RGBA32, RFloat }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureFormat { RGBA32 }
+    public enum FilterMode { Bilinear }
 
     /// <summary>Pixels kept and readable; nothing is drawn.</summary>
     public class Texture2D : Object
     {
-        public int width, height;
         public FilterMode filterMode;
         Color[] pixels;
 
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain, bool linear)
-        {
-            this.width = width;
-            this.height = height;
-            pixels = new Color[width * height];
-        }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain, bool linear) { pixels = new Color[width * height]; }
 
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
         public Color[] GetPixels() => (Color[])pixels.Clone();

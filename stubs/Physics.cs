@@ -28,8 +28,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
-        public Vector3 velocity;
+        internal Vector3 velocity;
         internal Vector3 force;
 
         /// <summary>ForceMode.Force: force over a mass of 1, applied over the next step.</summary>
@@ -90,7 +89,7 @@ namespace UnityEngine
             {
                 if (!body.isKinematic)
                 {
-                    body.velocity += (body.force + (body.useGravity ? gravity : Vector3.zero)) * Time.deltaTime;
+                    body.velocity += (body.force + gravity) * Time.deltaTime;
                     body.transform.position += body.velocity * Time.deltaTime;
                 }
                 else body.velocity = Vector3.zero;

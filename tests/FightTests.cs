@@ -44,7 +44,7 @@ public class FightTests
         Assert.Equal(new Vector3(-500, 20, 1600).ToString(), Ship.transform.position.ToString());
         Assert.Equal(0.1f, Get<Light>("Light").intensity);
         Assert.Equal(0, Get<Light>("Light").color.r);
-        Assert.True(Vector3.Dot(GameObject.Find("Start").transform.forward, Vector3.right) > 0.99f);
+        Assert.Equal(Vector3.right.ToString(), GameObject.Find("Start").transform.forward.ToString());
         Assert.Equal("RingTower", Towers.Single().name);
     }
 
@@ -54,12 +54,11 @@ public class FightTests
         ToFight(1);
         CannonBase first = Towers.Single();
         Assert.Equal(("ShellTower", 600f, 1f), (first.name, first.maxHP, first.sliderHP.Hp.value));
-        Do("wait 12");
-        Assert.Single(Towers);
-        Do("wait 4");
-        Assert.Equal(2, Towers.Length);
         SailToFirstTower();
-        Do("wait 12");
+        Assert.Single(Towers);
+        Do("wait 5");
+        Assert.Equal(2, Towers.Length);
+        Do("wait 7");
         Assert.NotEqual(Quaternion.identity.y, first.transform.GetChild(0).GetChild(0).rotation.y);
         Assert.True(Player.CurHP < Player.mMaxHP);
     }
@@ -88,6 +87,13 @@ public class FightTests
         ring.GetComponent<EnergyRing>().Damage = 10;
         Do("wait 2.1");
         Assert.Equal(980, Player.CurHP);
+        Object.Destroy(ring);
+
+        Transform ship = Ship.transform;
+        BulletScr laser = Object.Instantiate(Resources.Load<GameObject>("Missile/Laser"), ship.position + ship.forward * 100, Quaternion.LookRotation(-ship.forward)).GetComponent<BulletScr>();
+        (laser.Speed, laser.Damage, laser.Range) = (200, 15, 500);
+        Do("wait 1.5");
+        Assert.Equal(965, Player.CurHP);
 
         tower.CurHp = -5;
         Assert.Equal(0, tower.CurHp);
@@ -122,6 +128,7 @@ public class FightTests
         ToFight(1);
         SailToFirstTower();
         CannonBase tower = Towers.First();
+        Assert.NotEqual(Ship.transform.rotation.y, GameObject.Find("BowTurret").transform.rotation.y);
         string fired = Do("click Fire");
         Assert.Contains("FireCD: 2", fired);
         Assert.Contains("sound: effect tankI", fired);
