@@ -127,9 +127,8 @@ public static class Scenes
             int ship = id;
             hover[Label("Ship" + id, manager.shop, shipNames[id - 1001]).gameObject] = () => shop.OnPointEnterShip(ship);
         }
-        GameObject[] locks = new GameObject[7];
-        for (int id = 1002; id <= 1006; id++) locks[id - 1000] = Label("Lock" + id, manager.shop, "locked").gameObject;
-        shop.page1002 = locks[2]; shop.page1003 = locks[3]; shop.page1004 = locks[4]; shop.page1005 = locks[5]; shop.page1006 = locks[6];
+        GameObject Lock(int id) => Label("Lock" + id, manager.shop, "locked").gameObject;
+        (shop.page1002, shop.page1003, shop.page1004, shop.page1005, shop.page1006) = (Lock(1002), Lock(1003), Lock(1004), Lock(1005), Lock(1006));
         buy.Level2_Btn = BuyButton(manager.shop, "BuyLevel2", "Level 2 for 3000");
         buy.Level3_Btn = BuyButton(manager.shop, "BuyLevel3", "Level 3 for 4000");
         buy.Btn1002 = BuyButton(manager.shop, "Buy1002", "Sovereign for 4000");

@@ -42,7 +42,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
         static Collider[] Solid() => Engine.Live().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live && !c.isTrigger).ToArray();
