@@ -21,7 +21,7 @@ namespace Ceto.Common.Containers.Interpolation
     {
         public int SX { get; }
         public int SY { get; }
-        public int C { get; }
+        int C { get; }
         public float[] Data { get; }
 
         public InterpolatedArray2f(int sx, int sy, int c)
