@@ -52,17 +52,18 @@ public class FightUiManager : MonoBehaviour {
             damageImg.DOColor(new Color(1, 1, 1, 0.8f), 3).SetEase(Ease.Linear);
         }
 
-        // This is checked every frame, so the fail sound replays each frame until the scene
-        // changes.
+        // The fail sound plays once, when the fail page opens.
         if (Hp.fillAmount <= 0)
         {
             damageImg.gameObject.SetActive(false);
+            if (!failPage.activeSelf)
+                AudioManager.Instance.PlayEffectAudio("fail");
             failPage.SetActive(true);
-            AudioManager.Instance.PlayEffectAudio("fail");
         }
 
-        // isOver is static, so it carries over between scenes until something resets it.
-        if(PlayerController.isOver)
+        // isOver is static, so it carries over between scenes until something resets it; the
+        // success sound plays once, when the page opens.
+        if(PlayerController.isOver && !successPage.activeSelf)
         {
             successPage.SetActive(true);
             AudioManager.Instance.PlayEffectAudio("success");

@@ -49,9 +49,9 @@ public class JsonTool : Singleton<JsonTool> {
         else
         {//当前数据是字典{"":"","":[{},{}],"":""}
 
-            // Group 1 is the key, group 2 the value: an array, null, a quoted string or an
-            // optional minus and digits; decimals and booleans match only part or nothing.
-            MatchCollection matches = Regex.Matches(JsonData, "\"(.+?)\": {0,1}(\\[[\\s\\S]+?\\]|null|\".+?\"|-{0,1}\\d*)");
+            // Group 1 is the key, group 2 the value: an array, null, a boolean, a quoted string or
+            // a number with an optional minus, fraction and exponent.
+            MatchCollection matches = Regex.Matches(JsonData, "\"(.+?)\": {0,1}(\\[[\\s\\S]+?\\]|null|true|false|\".+?\"|-{0,1}\\d*(?:\\.\\d+){0,1}(?:[eE][-+]{0,1}\\d+){0,1})");
             foreach (Match item in matches)
             {
                 try

@@ -38,7 +38,8 @@ public class MissileScr : MonoBehaviour {
         FX = ObjectPoolScr.Instance.Get(fx1,transform.position, transform.rotation);
         Instantiate(Resources.Load("FX/Smoke_03"), transform.position, transform.rotation);
         AudioManager.Instance.PlayEffectAudio("FarExplosionA");
-        Destroy(gameObject);
+        // Hidden rather than destroyed, so the invoke below still fires; the 5 s timer removes it.
+        gameObject.SetActive(false);
         Invoke("SaveFx", 2f);
     }
 

@@ -23,13 +23,12 @@ public class ObjectPoolScr
  
 		if (poolList.Count > 0 && poolList.ContainsKey (key2) && poolList [key2].Count > 0) {
 			obj = poolList [key2] [0] as GameObject;
+			//使用刪除機制
+			poolList [key2].RemoveAt (0);
 			// A destroyed pooled object compares equal to null in Unity, so a new instance is
 			// created instead.
 			if (obj == null)
 				obj = Object.Instantiate (prefabs, position, rotation) as GameObject;
-			else
-				//使用刪除機制
-				poolList [key2].RemoveAt (0);
 
 		} else
 			obj = Object.Instantiate (prefabs, position, rotation) as GameObject;

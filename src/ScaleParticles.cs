@@ -36,13 +36,13 @@ public class ScaleParticles : MonoBehaviour
 		// of step.
 		foreach (var system in systems)
 		{
-			// Scales by the vector's magnitude, so a ScaleSize of 1 gives about 1.73, not 1.
-			system.startSize = initialSizes[i++]*gameObject.transform.localScale.magnitude;
+			// Scales by ScaleSize, so a ScaleSize of 1 leaves the authored sizes unchanged.
+			system.startSize = initialSizes[i++]*ScaleSize;
 			var renderer = system.GetComponent<ParticleSystemRenderer>();
 			if (renderer)
 			{
-				renderer.lengthScale = initialSizes[i++]*gameObject.transform.localScale.magnitude;
-				renderer.velocityScale = initialSizes[i++]*gameObject.transform.localScale.magnitude;
+				renderer.lengthScale = initialSizes[i++]*ScaleSize;
+				renderer.velocityScale = initialSizes[i++]*ScaleSize;
 			}
 		}		
 	}

@@ -52,8 +52,9 @@ public class ShipAttack : MonoBehaviour {
     }
     public void OnTriggerExit(Collider other)
     {
-        // Leaving any collider, not only a tower, snaps the ship back to its spawn rotation.
-        transform.rotation = startDir;
+        // A tower leaving the range snaps the ship back to its spawn rotation.
+        if (other.tag == "Tower")
+            transform.rotation = startDir;
     }
 
     public virtual void ToFire()

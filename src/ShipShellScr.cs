@@ -67,6 +67,8 @@ public class ShipShellScr : MonoBehaviour {
         this.FX = ObjectPoolScr.Instance.Get(FX, transform.position, transform.rotation);
         // Made kinematic before pooling so leftover velocity does not carry into the next use.
         rig.isKinematic = true;
+        // The pending return-to-pool timer is dropped, so it cannot pull back the shell's next use.
+        CancelInvoke("SaveShell");
         ObjectPoolScr.Instance.Save(gameObject);
         // The explosion is pooled too and returned after 2 seconds.
         Invoke("SaveFx", 2);

@@ -34,7 +34,7 @@ public class UiJoystickScr : MonoBehaviour {
     {
         startPoint = transform.position;
         // The radius equals the parent's full width, not half of it.
-        r = GetComponentInParent<RectTransform>().rect.width;
+        r = transform.parent.GetComponent<RectTransform>().rect.width;
     }
 
     /// <summary>

@@ -34,9 +34,10 @@ public class CoreTests
     [Fact]
     public void ToDictionaryRules()
     {
-        var d = JsonTool.ToDictionary("{\"a\": \" x \",\"n\":-12,\"z\":null,\"l\":[{\"k\":\"v\"},{\"k\":\"w\"}],\"a\":\"second\"}");
+        var d = JsonTool.ToDictionary("{\"a\": \" x \",\"n\":-12,\"f\":1.5,\"b\":true,\"z\":null,\"l\":[{\"k\":\"v\"},{\"k\":\"w\"}],\"a\":\"second\"}");
         Assert.Equal("x", d["a"]);
         Assert.Equal("-12", d["n"]);
+        Assert.Equal(("1.5", "true"), (d["f"], d["b"]));
         Assert.True(d.ContainsKey("z"));
         Assert.Null(d["z"]);
         var l = Assert.IsType<List<Dictionary<string, object>>>(d["l"]);
@@ -82,7 +83,7 @@ public class CoreTests
     // --- ScaleParticles (job 19) ---
 
     [Fact]
-    public void ScaleParticlesScalesByScaleMagnitude()
+    public void ScaleParticlesScalesByScaleSize()
     {
         Play.Fresh();
         var fx = new GameObject("Fx");
@@ -100,7 +101,7 @@ public class CoreTests
         fx.SetActive(true);
         Engine.Frame();
 
-        float m = 2 * 1.7320508f;
+        float m = 2;
         Assert.Equal(2 * m, ps.startSize, 3);
         Assert.Equal(3 * m, r.lengthScale, 3);
         Assert.Equal(4 * m, r.velocityScale, 3);

@@ -136,7 +136,16 @@ public class FightTests
         float cooldown = Player.CurCD_attack;
         Do("click Fire");
         Assert.True(Player.CurCD_attack < cooldown);
-        Do("wait 2");
+        // The shells leaving the turrets' range do not turn them away from the tower.
+        Transform turret = GameObject.Find("BowTurret").transform;
+        float turn = 0;
+        for (int i = 0; i < 100; i++)
+        {
+            Vector3 before = turret.forward;
+            Engine.Frame();
+            turn = System.Math.Max(turn, Vector3.Distance(before, turret.forward));
+        }
+        Assert.True(turn < 0.05f, $"turned by {turn} in one frame");
         Assert.Equal(500, tower.CurHp);
     }
 
@@ -156,6 +165,8 @@ public class FightTests
         Assert.Equal(Player.mMissileCD - 0.1f, Player.CurCD_missile, 1);
         Do("wait 3");
         Assert.Equal(300, tower.CurHp);
+        Do("wait 0.7");
+        Assert.DoesNotContain(Engine.Live(), g => g.name == "Explosion_08(Clone)");
     }
 
     [Fact]
@@ -189,6 +200,7 @@ public class FightTests
         Assert.DoesNotContain("DamageText", failed);
         Assert.Contains("sound: effect fail", failed);
         Assert.Null(GameObject.FindWithTag("Ship"));
+        Assert.DoesNotContain("sound: effect fail", Do("wait 0.1"));
         Do("click Restart");
         string again = Do("wait 2.2");
         Assert.Contains("== Fight ==", again);
@@ -209,6 +221,7 @@ public class FightTests
         Assert.Contains("RewardCoins: 恭喜你获得了2000金币", won);
         Assert.Contains("RewardBonus: 恭喜你获得了攻击速度+4%的属性加成", won);
         Assert.Contains("sound: effect success", won);
+        Assert.DoesNotContain("sound: effect success", Do("wait 0.1"));
         Assert.Contains("Coins: : 8666", Do("click SuccessMain"));
         Assert.Contains("SpeedBonus: +0.04", Do("click Level1"));
         Do("click Fight");
