@@ -23,10 +23,11 @@ public static class Host
             if (line.Trim().Length > 0) Console.WriteLine(Do(line));
     }
 
-    /// <summary>Builds the scenes and prefabs and opens "Logo", as the player does at launch.</summary>
+    /// <summary>Builds the scenes and prefabs, seeds the random numbers the same way each time and opens "Logo", as the player does at launch.</summary>
     public static void Start()
     {
         if (!SceneManager.scenes.ContainsKey("Logo")) Scenes.Register();
+        UnityEngine.Random.InitState(1);
         SceneManager.LoadScene("Logo");
         Engine.Run(0.1f);
     }

@@ -43,7 +43,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static void DeleteAll() { values = new Dictionary<string, object>(); File.Delete(file); }
     }
 
     public class TextAsset : Object

@@ -13,9 +13,9 @@ static class Play
     /// <summary>A first start: no saved values, the same random numbers every time.</summary>
     public static string Fresh()
     {
-        PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "naval-tests-prefs.txt");
-        PlayerPrefs.DeleteAll();
-        UnityEngine.Random.InitState(1);
+        string prefs = Path.Combine(Path.GetTempPath(), "naval-tests-prefs.txt");
+        File.Delete(prefs);
+        PlayerPrefs.file = prefs;
         Host.Start();
         return Host.Screen();
     }
