@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -36,7 +37,7 @@ public class ChooseShip : MonoBehaviour {
     
     public Text addition,range, speed;
 
-    System.Collections.Generic.List<RawImage> imgs = new System.Collections.Generic.List<RawImage>();
+    List<RawImage> imgs = new List<RawImage>();
     
 
     // Use this for initialization
@@ -149,7 +150,7 @@ public class ChooseShip : MonoBehaviour {
     public string GetShipMessage(string id)
     {
         
-       System.Collections.Generic.Dictionary<string, object> dic = Singleton<JsonTool>.Instance.ResolveJsonShip("ShipData",int.Parse(id));
+       Dictionary<string, object> dic = Singleton<JsonTool>.Instance.ResolveJsonShip("ShipData",int.Parse(id));
         if (dic != null)
         {
             // Besides building the text, this records the selected ship in StaticDefine, so

@@ -1,5 +1,6 @@
 using UnityEngine;
 using LitJson;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -8,34 +9,32 @@ using System.Text.RegularExpressions;
 public class JsonTool : Singleton<JsonTool> {
     JsonData data;
 
-	public System.Collections.Generic.Dictionary<string,object> ResolveJsonShip(string filename,int shipId)
+	public Dictionary<string,object> ResolveJsonShip(string filename,int shipId)
     {
         TextAsset textAsset = Resources.Load("Data/"+filename, typeof(TextAsset)) as TextAsset;
         data = JsonMapper.ToObject(textAsset.text);
         // The file's top-level keys are ship ids as strings; a missing id makes LitJson throw, so
         // this never returns null.
-        System.Collections.Generic.Dictionary<string, object> dic = ToDictionary(data[shipId.ToString()].ToJson());
-        return dic;
+        return ToDictionary(data[shipId.ToString()].ToJson());
     }
 
-    public System.Collections.Generic.Dictionary<string, object> ResolveJsonTower(string filename,string name)
+    public Dictionary<string, object> ResolveJsonTower(string filename,string name)
     {
         TextAsset textAsset = Resources.Load("Data/" + filename, typeof(TextAsset)) as TextAsset;
         data = JsonMapper.ToObject(textAsset.text);
-        System.Collections.Generic.Dictionary<string, object> dic = ToDictionary(data[name].ToJson());
-        return dic;
+        return ToDictionary(data[name].ToJson());
     }
     /// <summary>
     /// Parses with regexes, not a JSON parser: scalar values become trimmed strings, null stays
     /// null, and arrays become lists of dictionaries.
     /// </summary>
-    public static System.Collections.Generic.Dictionary<string, object> ToDictionary(string JsonData)
+    public static Dictionary<string, object> ToDictionary(string JsonData)
     {//Json转Dictionary<string,Object>
-        System.Object data = null;
-        System.Collections.Generic.Dictionary<string, object> js = new System.Collections.Generic.Dictionary<string, object>();
+        object data = null;
+        Dictionary<string, object> js = new Dictionary<string, object>();
         if (JsonData.StartsWith("["))
         {//当前数据是数组[{},{}]
-            System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> list = new System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>();
+            List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
             // Lazy matching stops at the first closing brace, so objects nested inside list items
             // are split apart.
             MatchCollection list_match = Regex.Matches(JsonData, @"{[\s\S]+?}");
@@ -58,7 +57,7 @@ public class JsonTool : Singleton<JsonTool> {
                 {
                     if (item.Groups[2].ToString().StartsWith("["))
                     {
-                        System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> list = new System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>();
+                        List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
                         MatchCollection list_match = Regex.Matches(item.Groups[2].ToString(), @"{[\s\S]+?}");
                         foreach (Match match in list_match)
                         {

@@ -1,5 +1,3 @@
-using System;
-
 public class Singleton<T> where T : new()
 {
     private static T instance;
@@ -12,7 +10,7 @@ public class Singleton<T> where T : new()
             {
                 // Created lazily on first access; not thread-safe, and T needs a public
                 // parameterless constructor.
-                instance = Activator.CreateInstance<T>();
+                instance = new T();
             }
             return instance;
         }
