@@ -25,8 +25,8 @@ public class AirShellScr : MonoBehaviour {
 			{
 				col[i].transform.GetComponent<CannonBase>().CurHp -= damage;
 			}
-		GameObject fx1 = Resources.Load("FX/Explosion_08") as GameObject;
-		FX = ObjectPoolScr.Instance.Get(fx1, transform.position, transform.rotation);
+		GameObject prefab = Resources.Load("FX/Explosion_08") as GameObject;
+		FX = ObjectPoolScr.Instance.Get(prefab, transform.position, transform.rotation);
 		GameObject fx = Instantiate(Resources.Load("FX/Fire_04"), transform.position, transform.rotation) as GameObject;
 
        if (target.Length > 0 && target[0] != null) {

@@ -137,8 +137,8 @@ public class CannonBase : MonoBehaviour {
             //发射炮弹
             Vector3 pos = turret.transform.position + turret.transform.forward * 50 + turret.transform.up * 10;
             //实例化子弹，并将其添加到对象池中
-            GameObject perfabWeapon = Resources.Load("Missile/" + missileName) as GameObject;
-            GameObject bulletGo = ObjectPoolScr.Instance.Get(perfabWeapon, pos, turret.transform.rotation);
+            GameObject prefabWeapon = Resources.Load("Missile/" + missileName) as GameObject;
+            GameObject bulletGo = ObjectPoolScr.Instance.Get(prefabWeapon, pos, turret.transform.rotation);
             bulletScr = bulletGo.GetComponent<BulletScr>();
             bulletScr.Speed = attackVelocity;
             bulletScr.Damage = attackValue;
@@ -164,11 +164,11 @@ public class CannonBase : MonoBehaviour {
 
     private void LoadSlider()
     {
-        GameObject perfab = Resources.Load("Slider3D/Slider3D") as GameObject;
-        GameObject goo = Instantiate(perfab, transform.position + new Vector3(0, 50, 0), Quaternion.identity);
-        goo.transform.SetParent(transform);
-        goo.transform.localScale = Vector3.one * 0.02f;
-        sliderHP = goo.transform.GetChild(0).GetComponent<Slider3D>();
+        GameObject prefab = Resources.Load("Slider3D/Slider3D") as GameObject;
+        GameObject sliderGo = Instantiate(prefab, transform.position + new Vector3(0, 50, 0), Quaternion.identity);
+        sliderGo.transform.SetParent(transform);
+        sliderGo.transform.localScale = Vector3.one * 0.02f;
+        sliderHP = sliderGo.transform.GetChild(0).GetComponent<Slider3D>();
     }
 
     /// <summary>

@@ -57,8 +57,8 @@ public class ChooseShip : MonoBehaviour {
         curImg.enabled = true;
         ship[0].SetActive(true);
         RefeshMessage();
-        int a = Random.Range(0, Tips.Length);
-        Tips[a].SetActive(true);
+        int tip = Random.Range(0, Tips.Length);
+        Tips[tip].SetActive(true);
         addition.text = "+" + StaticDefine.attackAdd;
         speed.text = "+" + StaticDefine.speedAdd;
         range.text = "+" + StaticDefine.rangeAdd;

@@ -23,8 +23,8 @@ public class Laser : BulletScr {
 		if (other.transform.tag == "Ship")
 		{
 			PlayerMessageScr.Instance.CurHP -= Damage;
-			GameObject perfab = Resources.Load("FX/Explosion_08") as GameObject;
-			FX = ObjectPoolScr.Instance.Get(perfab, transform.position, transform.rotation);
+			GameObject prefab = Resources.Load("FX/Explosion_08") as GameObject;
+			FX = ObjectPoolScr.Instance.Get(prefab, transform.position, transform.rotation);
 
 			// Made kinematic before pooling so it doesn't keep its momentum when reused.
 			rig.isKinematic = true;

@@ -93,12 +93,12 @@ public class MainManager : MonoBehaviour {
         }
     }
 
-    private bool CheckUnLock(string name,GameObject one)
+    private bool CheckUnLock(string name,GameObject lockPage)
     {
         // -1 is the unlocked marker, the same one ChooseShip uses for ships.
         if(PlayerPrefs.GetInt(name)==-1)
         {    
-            one.SetActive(false);
+            lockPage.SetActive(false);
             return true;
         }
         return false;

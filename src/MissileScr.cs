@@ -34,8 +34,8 @@ public class MissileScr : MonoBehaviour {
             other.transform.GetComponent<CannonBase>().CurHp -= damage;
         }
 
-        GameObject fx1 = Resources.Load("FX/Explosion_08") as GameObject;
-        FX = ObjectPoolScr.Instance.Get(fx1,transform.position, transform.rotation);
+        GameObject prefab = Resources.Load("FX/Explosion_08") as GameObject;
+        FX = ObjectPoolScr.Instance.Get(prefab,transform.position, transform.rotation);
         Instantiate(Resources.Load("FX/Smoke_03"), transform.position, transform.rotation);
         AudioManager.Instance.PlayEffectAudio("FarExplosionA");
         // Hidden rather than destroyed, so the invoke below still fires; the 5 s timer removes it.

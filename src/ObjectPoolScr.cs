@@ -19,12 +19,12 @@ public class ObjectPoolScr
 		GameObject obj;
 		// Instantiate names clones "<prefab>(Clone)" and Save keys by obj.name, so a renamed
 		// instance never matches its prefab's list.
-		string key2 = prefabs.name + "(Clone)";
+		string key = prefabs.name + "(Clone)";
  
-		if (poolList.Count > 0 && poolList.ContainsKey (key2) && poolList [key2].Count > 0) {
-			obj = poolList [key2] [0] as GameObject;
+		if (poolList.Count > 0 && poolList.ContainsKey (key) && poolList [key].Count > 0) {
+			obj = poolList [key] [0] as GameObject;
 			//使用刪除機制
-			poolList [key2].RemoveAt (0);
+			poolList [key].RemoveAt (0);
 			// A destroyed pooled object compares equal to null in Unity, so a new instance is
 			// created instead.
 			if (obj == null)
@@ -43,14 +43,14 @@ public class ObjectPoolScr
 
 	public void Save(GameObject obj){
 		//取得物件名稱
-		string key2 = obj.name;
+		string key = obj.name;
  
-		if (poolList.ContainsKey (key2))
+		if (poolList.ContainsKey (key))
 			//加入清單
-			poolList [key2].Add (obj);
+			poolList [key].Add (obj);
 		else {
-			poolList [key2] = new ArrayList ();
-			poolList [key2].Add (obj);    
+			poolList [key] = new ArrayList ();
+			poolList [key].Add (obj);    
 		}
 
 		obj.SetActive (false);

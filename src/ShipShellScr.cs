@@ -63,8 +63,8 @@ public class ShipShellScr : MonoBehaviour {
             // Every object tagged Tower must carry a CannonBase, or this line throws.
             other.transform.GetComponent<CannonBase>().CurHp -= damage;
         }
-        GameObject FX = Resources.Load("FX/Explosion_08") as GameObject;
-        this.FX = ObjectPoolScr.Instance.Get(FX, transform.position, transform.rotation);
+        GameObject prefab = Resources.Load("FX/Explosion_08") as GameObject;
+        FX = ObjectPoolScr.Instance.Get(prefab, transform.position, transform.rotation);
         // Made kinematic before pooling so leftover velocity does not carry into the next use.
         rig.isKinematic = true;
         // The pending return-to-pool timer is dropped, so it cannot pull back the shell's next use.
@@ -77,7 +77,7 @@ public class ShipShellScr : MonoBehaviour {
 
     private void SaveFx()
     {
-        ObjectPoolScr.Instance.Save(this.FX);
+        ObjectPoolScr.Instance.Save(FX);
     }
 
     private void SaveShell()

@@ -53,14 +53,14 @@ public class ShopSystem : MonoBehaviour {
     /// 检查飞船解锁状态
     /// </summary>
     /// <param name="name">资源名称</param>
-    /// <param name="one">表面锁头的界面</param>
+    /// <param name="lockPage">表面锁头的界面</param>
     /// <returns></returns>
-    private bool CheckShipUnLock(string name,GameObject one)
+    private bool CheckShipUnLock(string name,GameObject lockPage)
     {
         // -1 means bought; hiding the lock page is the only thing that shows a ship is unlocked.
         if(PlayerPrefs.GetInt(name) == -1)
         {
-            one.SetActive(false);
+            lockPage.SetActive(false);
             return true;//已经解锁了
         }
         return false;

@@ -67,8 +67,8 @@ public class Success : MonoBehaviour {
         else if(cur_Hp > 0.6 * max_Hp)
         {
             addition.text = string.Format("恭喜你获得了攻击范围+{0}的属性加成","3%");
-            float tempSpeedAdd = PlayerPrefs.GetFloat("Range") + 0.03f;
-            PlayerPrefs.SetFloat("Range", tempSpeedAdd);
+            float tempRangeAdd = PlayerPrefs.GetFloat("Range") + 0.03f;
+            PlayerPrefs.SetFloat("Range", tempRangeAdd);
         }
         else if(cur_Hp > 0.5 * max_Hp)
         {
@@ -79,14 +79,14 @@ public class Success : MonoBehaviour {
         else if(cur_Hp > 0.4 * max_Hp)
         {
             addition.text = string.Format("恭喜你获得了攻击力+{0}的属性加成","3%");
-            float tempSpeedAdd = PlayerPrefs.GetFloat("Attack") + 0.03f;
-            PlayerPrefs.SetFloat("Attack", tempSpeedAdd);
+            float tempAttackAdd = PlayerPrefs.GetFloat("Attack") + 0.03f;
+            PlayerPrefs.SetFloat("Attack", tempAttackAdd);
         }
         else if(cur_Hp > 0)
         {
             addition.text = string.Format("恭喜你获得了攻击力+{0}的属性加成","1%");
-            float tempSpeedAdd = PlayerPrefs.GetFloat("Attack") + 0.01f;
-            PlayerPrefs.SetFloat("Attack", tempSpeedAdd);
+            float tempAttackAdd = PlayerPrefs.GetFloat("Attack") + 0.01f;
+            PlayerPrefs.SetFloat("Attack", tempAttackAdd);
         }
     }
 }

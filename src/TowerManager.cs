@@ -54,7 +54,7 @@ public class TowerManager : MonoBehaviour {
 
     private void CreatWeaponFx(Transform pos)
     {
-        GameObject one = Instantiate(Resources.Load("FX/RedRune"), pos.position, Quaternion.identity) as GameObject;
-        Destroy(one, 5f);
+        GameObject fx = Instantiate(Resources.Load("FX/RedRune"), pos.position, Quaternion.identity) as GameObject;
+        Destroy(fx, 5f);
     }
 }

@@ -12,10 +12,10 @@ public class TransitionalScene : MonoBehaviour
     public Slider slider;
     public Text text;
 
-    private AsyncOperation asyc;
+    private AsyncOperation operation;
     private bool load_switch;
-    int topro = 0;
-    int dopro = 0;
+    int targetProgress = 0;
+    int shownProgress = 0;
 
     void Start()
     {
@@ -32,25 +32,25 @@ public class TransitionalScene : MonoBehaviour
 
     IEnumerator LoadScene(string SceneName)
     {
-        asyc = SceneManager.LoadSceneAsync(SceneName);
+        operation = SceneManager.LoadSceneAsync(SceneName);
         if (load_switch)
         {
             //等于false则为获的读取资源进度          
-            asyc.allowSceneActivation = false;
+            operation.allowSceneActivation = false;
             //获得真正的加载进度
-            while (asyc.progress < 0.9f)
+            while (operation.progress < 0.9f)
             {
                 //进度转换为读取的资源的百分比形式
-                topro = (int)(asyc.progress * 100);
+                targetProgress = (int)(operation.progress * 100);
                 // Steps one percent per frame so the bar moves smoothly even when the progress
                 // jumps.
-                while (dopro < topro)
+                while (shownProgress < targetProgress)
                 {
-                    dopro += 1;
+                    shownProgress += 1;
                     //导入进度给Slider组件
-                    slider.value = dopro * 0.01f;
+                    slider.value = shownProgress * 0.01f;
                     //导入进度给文本框
-                    text.text = dopro + " %";
+                    text.text = shownProgress + " %";
                     //协程等待
                     yield return new WaitForEndOfFrame();
 
@@ -64,21 +64,21 @@ public class TransitionalScene : MonoBehaviour
             //当进度大于0.9f时：
 
             //正确的加载进度
-            topro = 100;
-            //用while循环，当dopro的值小于100时
-            while (dopro < topro)
+            targetProgress = 100;
+            //用while循环，当shownProgress的值小于100时
+            while (shownProgress < targetProgress)
             {
-                //dopro的值+1
-                dopro += 1;
+                //shownProgress的值+1
+                shownProgress += 1;
                 //导入进度给Slider组件
-                slider.value = dopro * 0.01f;
+                slider.value = shownProgress * 0.01f;
                 //导入进度给文本框
-                text.text = dopro + " %";
+                text.text = shownProgress + " %";
                 //协程等待
                 yield return new WaitForEndOfFrame();
             }
             //允许场景切换
-            asyc.allowSceneActivation = true;
+            operation.allowSceneActivation = true;
 
         }
     }
