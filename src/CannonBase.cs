@@ -86,7 +86,7 @@ public class CannonBase : MonoBehaviour {
         GetComponent<Rigidbody>().isKinematic = true;
 
         // Expects the turret to be the first grandchild; any other hierarchy throws here.
-        turret = transform.GetChild(0).transform.GetChild(0).gameObject;
+        turret = transform.GetChild(0).GetChild(0).gameObject;
         startDir = turret.transform.rotation;
     }
 
@@ -207,7 +207,7 @@ public class CannonBase : MonoBehaviour {
             // Only the last collider found becomes the target.
             for (int i = 0; i < allInfo.Length; i++)
             {
-                if (allInfo[i].transform.gameObject.layer == 17)
+                if (allInfo[i].gameObject.layer == 17)
                 {
                     target = allInfo[i].gameObject;
                 }

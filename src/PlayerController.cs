@@ -7,7 +7,7 @@ public class PlayerController : MonoBehaviour {
 	void Start () {
 		// Assignment replaces any earlier handler, so only this controller receives joystick
 		// drags.
-		UiJoystickScr.Instance.JoystickDrag = new UiJoystickScr.JoystickDragDelegate(OnJoystickDrag);
+		UiJoystickScr.Instance.JoystickDrag = OnJoystickDrag;
 
         isOver = false;
 

@@ -23,7 +23,7 @@ public class Shell : BulletScr {
             PlayerMessageScr.Instance.CurHP -= Damage;          
         }
         
-        GameObject prefab = Resources.Load("FX/Explosion_08") as GameObject; ;
+        GameObject prefab = Resources.Load("FX/Explosion_08") as GameObject;
         FX = ObjectPoolScr.Instance.Get(prefab, transform.position, transform.rotation);
 
         // Made kinematic before pooling so it doesn't keep its momentum when reused.

@@ -23,7 +23,7 @@ public class ShipAttack : MonoBehaviour {
         startDir = transform.rotation;
         if(GetComponent<SphereCollider>()==null)
         {
-            gameObject.transform.gameObject.AddComponent<SphereCollider>();
+            gameObject.AddComponent<SphereCollider>();
         }
         GetComponent<SphereCollider>().isTrigger = true;
         // Radius is in local units, so dividing by the ship scale keeps the world range near
@@ -45,7 +45,7 @@ public class ShipAttack : MonoBehaviour {
                 {
                     // Looks from the target toward the ship, because this ship's firing side is
                     // its back.
-                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(-target.transform.position + transform.position), Time.deltaTime);
+                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(-target.position + transform.position), Time.deltaTime);
                 }
             }
         }

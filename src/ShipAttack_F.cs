@@ -16,7 +16,7 @@ public class ShipAttack_F : ShipAttack
                 if (transform.rotation.y <= 120)
                 {
                     // Looks from the ship toward the target, the reverse of the base class.
-                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(target.transform.position - transform.position), Time.deltaTime);
+                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(target.position - transform.position), Time.deltaTime);
                 }
             }
         }

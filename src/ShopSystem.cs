@@ -24,7 +24,7 @@ public class ShopSystem : MonoBehaviour {
     void Update()
     {
         // Polled every frame, so a purchase shows up without any callback.
-        coins.text = PlayerPrefs.GetInt("Coins").ToString(); ;
+        coins.text = PlayerPrefs.GetInt("Coins").ToString();
         CheckShipUnLock("1002", page1002);
         CheckShipUnLock("1003", page1003);
         CheckShipUnLock("1004", page1004);

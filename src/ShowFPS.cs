@@ -12,7 +12,7 @@ public class ShowFPS : MonoBehaviour {
     void OnGUI()
     {
         // OnGUI may run several times per frame, so this counts GUI calls, not frames.
-        if ((count = count + 1) > 10)
+        if (++count > 10)
         {
             count = 0;
             milliSecond = deltaTime * 1000;

@@ -15,7 +15,7 @@ public class TowerManager : MonoBehaviour {
 
         for (int i = 0; i < TowerGroup.Length; i++)
         {
-            TowerGroup[i] = transform.GetChild(i).transform.GetChild(0).gameObject;
+            TowerGroup[i] = transform.GetChild(i).GetChild(0).gameObject;
             Dictionary<string, object> mess = Singleton<JsonTool>.Instance.ResolveJsonTower("TowerData", TowerGroup[i].name);
             Debug.Log(mess.Count);
             if (TowerGroup[i].GetComponent<CannonBase>() == null)
