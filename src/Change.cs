@@ -13,7 +13,7 @@ public class Change : MonoBehaviour {
 	/// </summary>
 	void Start () {
         logo.transform.DOLocalMoveY(0.01f, 3f).SetEase(Ease.OutBounce);
-        panel.DOColor(new Color(1,1,1,1), 3f).SetEase(Ease.Linear);
+        panel.DOColor(Color.white, 3f).SetEase(Ease.Linear);
         StartCoroutine(LoadStart());
     }
 

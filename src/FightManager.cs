@@ -25,7 +25,7 @@ public class FightManager : MonoBehaviour {
         // Must run before CreatPlayer, which uses the spawnPos and shipDir it sets.
         LoadFightScene(StaticDefine.GameLevel);
         // GameLevel is 1-based; towerGroup needs one entry per level.
-        towerGroup[StaticDefine.GameLevel-1].gameObject.SetActive(true);
+        towerGroup[StaticDefine.GameLevel-1].SetActive(true);
         ocSetting.windDir = 100;
         CreatPlayer();
         StartCoroutine(ChangeWindDir());
@@ -39,7 +39,7 @@ public class FightManager : MonoBehaviour {
         GameObject player = Instantiate(prefab, spawnPos, shipDir);
         if (player.GetComponent<PlayerController>() == null)
         {
-            player.gameObject.AddComponent<PlayerController>();
+            player.AddComponent<PlayerController>();
         }
     }
 
@@ -55,9 +55,8 @@ public class FightManager : MonoBehaviour {
                 shipDir = Quaternion.LookRotation(Vector3.forward);
                 startPos.transform.position = new Vector3(-760, 0, -400);
                 sceneLight.intensity = 0.6f;
-                Color col = new Color(0, 0, 0);
                 // A black light colour means this light adds no brightness whatever its intensity.
-                sceneLight.color = col;
+                sceneLight.color = Color.black;
                 break;
             case 2:
                 spawnPos = new Vector3(-1300, 20, 800);
@@ -71,8 +70,7 @@ public class FightManager : MonoBehaviour {
                 startPos.transform.position = new Vector3(100, 0, 1400);
                 startPos.transform.Rotate(new Vector3(0,90,0));
                 sceneLight.intensity = 0.1f;
-                Color color = new Color(0, 0, 0);
-                sceneLight.color = color;
+                sceneLight.color = Color.black;
                 break;
         }
     }
