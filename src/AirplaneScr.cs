@@ -31,9 +31,9 @@ public class AirplaneScr : MonoBehaviour {
         {
 
             Vector3 FirePos = Pos + new Vector3(Random.Range(200, 400), 300, Random.Range(0, 200));
-            GameObject pre = Resources.Load("Missile/AirShell") as GameObject;
+            GameObject prefab = Resources.Load("Missile/AirShell") as GameObject;
             yield return new WaitForSeconds(1f);
-            Instantiate(pre, FirePos, Quaternion.Euler(Vector3.down));
+            Instantiate(prefab, FirePos, Quaternion.Euler(Vector3.down));
 
         }
         gameObject.SetActive(false);

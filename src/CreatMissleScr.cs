@@ -28,8 +28,8 @@ public class CreatMissleScr : MonoBehaviour {
 		{
 			target = hit.point;
 		}
-		GameObject pre = Resources.Load("Missile/Missile") as GameObject;
-		Instantiate(pre, ship.position + Vector3.up * 65, Quaternion.LookRotation(target - ship.position - Vector3.up * 65, Vector3.up * 20));
+		GameObject prefab = Resources.Load("Missile/Missile") as GameObject;
+		Instantiate(prefab, ship.position + Vector3.up * 65, Quaternion.LookRotation(target - ship.position - Vector3.up * 65, Vector3.up * 20));
 		PlayerMessageScr.Instance.CurCD_missile = PlayerMessageScr.Instance.mMissileCD;
 		gameObject.SetActive(false);
 	}

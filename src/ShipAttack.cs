@@ -66,9 +66,9 @@ public class ShipAttack : MonoBehaviour {
         // above.
         obj.transform.Rotate(new Vector3(0, 180, 0));
         GameObject fx = Resources.Load("FX/Smoke_01") as GameObject;
-        GameObject temp = Instantiate(fx, obj.transform.position, obj.transform.rotation);
+        GameObject smoke = Instantiate(fx, obj.transform.position, obj.transform.rotation);
         // The smoke effect is instantiated, not pooled, so it is destroyed after 2 seconds.
-        Destroy(temp, 2);
+        Destroy(smoke, 2);
 
     }
 

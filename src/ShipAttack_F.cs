@@ -29,8 +29,8 @@ public class ShipAttack_F : ShipAttack
         // forward.
         GameObject obj = ObjectPoolScr.Instance.Get(prefab, transform.position + transform.forward * 20+transform.up*5, transform.rotation);
         GameObject fx = Resources.Load("FX/Smoke_01") as GameObject;
-        GameObject temp = Instantiate(fx, obj.transform.position, obj.transform.rotation);
-        Destroy(temp, 2);
+        GameObject smoke = Instantiate(fx, obj.transform.position, obj.transform.rotation);
+        Destroy(smoke, 2);
 
     }
 }
